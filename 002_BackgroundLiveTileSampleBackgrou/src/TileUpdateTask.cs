@@ -9,7 +9,8 @@ namespace BackgroundLiveTileSample.BackgroundTasks
 {
     public sealed class TileUpdateTask : IBackgroundTask
     {
-        private const string feedUri =
+        // FEED_URI points the task at another feed, such as one served on this machine.
+        private static readonly string feedUri = Environment.GetEnvironmentVariable("FEED_URI") ??
             "http://web2.ruliweb.daum.net/daum/rss.htm?bbs=1&id=547&bbsId=G007&c1=6&c2=5";
         private BackgroundTaskDeferral _deferral = null;
 
